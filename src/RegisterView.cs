@@ -124,7 +124,7 @@ public class RegisterView : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Registration turns have type CommanderPreMission. Any other type ends registration, and the
+	/// Registration turns have type RegisterPlayer. Any other type ends registration, and the
 	/// turn taken here is passed on to GameView.
 	/// </summary>
 	public void PlayerFactionConfirm() {
@@ -132,7 +132,7 @@ public class RegisterView : MonoBehaviour {
 		GetTurn();
 		
 		// The turn taken here is not given back, so GameView.Init starts from it.
-		if (currentTurn.Type != TurnType.CommanderPreMission) {
+		if (currentTurn.Type != TurnType.RegisterPlayer) {
 			EndRegistration();
 		} else {
 			HandleTurn();
