@@ -200,9 +200,10 @@ public class Scene {
 		string shown = Shown(item.gameObject);
 		if (shown != null)
 			screen.AppendLine(shown);
+		bool list = item.GetComponent<VerticalLayoutGroup>() != null;
 		int row = 0;
 		foreach (Transform child in item) {
-			if (item.GetComponent<VerticalLayoutGroup>() == null) {
+			if (!list) {
 				Show(child, screen);
 			}
 			else if (child.gameObject.activeSelf) {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 // The engine's stand-in and the game keep their scene in static state, so tests run one at a time.
