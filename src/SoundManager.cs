@@ -34,6 +34,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void Play(AudioClip clip1, AudioClip clip2)
     {
+        StopAllCoroutines();
         source.clip = clip1;
         source.Play();
 
