@@ -21,8 +21,7 @@ public class RoomManager
 
 
         //Only use a random specified amount of rooms for this game
-        Room[] tmpRoomArray = Config.availableRooms.ToArray();
-        List<Room> tmpRooms = new List<Room>(tmpRoomArray);
+        List<Room> tmpRooms = new List<Room>(Config.availableRooms);
 
         System.Random rnd = new System.Random();
         for (int i = 0; i < RoomAmount; i++ )
@@ -50,11 +49,11 @@ public class RoomManager
 
         int i = 0;
 
-        int maxBlack = rooms.Count * 2;
+        int maxPoints = rooms.Count * Config.maxRandomPerRoom;
         // A third of the points rounded down go to black, the rest to white. With 3 rooms: max 6,
         // black 2, white 4.
-        int talkativeBlack = (maxBlack - maxBlack % 3) / 3;
-        int autisticWhite = maxBlack - talkativeBlack;
+        int blackToPlace = (maxPoints - maxPoints % 3) / 3;
+        int whiteToPlace = maxPoints - blackToPlace;
 
         
 
@@ -67,19 +66,19 @@ public class RoomManager
 
             // The room cap counts both colours. If every room fills up before both totals are met,
             // the loop runs until the iteration limit instead.
-            if (rooms[randomRoom].BlackPoints + rooms[randomRoom].WhitePoints < Config.maxRandomPerRoom && isBlack == 1 && tmpBlack < talkativeBlack)
+            if (rooms[randomRoom].BlackPoints + rooms[randomRoom].WhitePoints < Config.maxRandomPerRoom && isBlack == 1 && tmpBlack < blackToPlace)
             {
                 rooms[randomRoom].BlackPoints++;
                 tmpBlack++;
             }
 
-            if (rooms[randomRoom].BlackPoints + rooms[randomRoom].WhitePoints < Config.maxRandomPerRoom && isBlack == 0 && tmpWhite < autisticWhite)
+            if (rooms[randomRoom].BlackPoints + rooms[randomRoom].WhitePoints < Config.maxRandomPerRoom && isBlack == 0 && tmpWhite < whiteToPlace)
             {
                 rooms[randomRoom].WhitePoints++;
                 tmpWhite++;
             }
 
-            if (tmpBlack == talkativeBlack && tmpWhite == autisticWhite)
+            if (tmpBlack == blackToPlace && tmpWhite == whiteToPlace)
             {
                 endit = true;
             }
