@@ -83,20 +83,20 @@ public class GameView : MonoBehaviour {
 		
 		foreach (Room room in gameController.roomManager.rooms) {
 			//create new room buttons for new rooms
-			CheckRoomButton button = Instantiate(roomButtonPrefabs) as CheckRoomButton;
+			CheckRoomButton button = Instantiate(roomButtonPrefabs);
 			button.transform.SetParent(roomButtonList.transform);
 			button.transform.localScale = Vector3.one;
 
 			button.SetupRoom(room, this);
 			
 			//create new room buttons for new rooms
-			var button2 = Instantiate(roomMissionButtonPrefabs) as MissionRoomButton;
-			button2.transform.SetParent(roomMissionButtonList.transform);
-			button2.transform.localScale = Vector3.one;
+			var missionButton = Instantiate(roomMissionButtonPrefabs);
+			missionButton.transform.SetParent(roomMissionButtonList.transform);
+			missionButton.transform.localScale = Vector3.one;
 
-			button2.SetupRoom(room, this);
+			missionButton.SetupRoom(room, this);
 			
-			roomButtonListMissionDictionary.Add(room,button2);
+			roomButtonListMissionDictionary.Add(room,missionButton);
 		}
 	}
 
@@ -253,7 +253,7 @@ public class GameView : MonoBehaviour {
 		for (int i = 1; i < gameController.currentPlayers.Length; i++) {
 			print ("SetupFirstPlan ");
 			// Needs enough rooms for the players: with 12 players, i=11 uses room 2.
-			Room room = gameController.roomManager.rooms[Mathf.FloorToInt((float)(i-1.0f)/5.0f)];
+			Room room = gameController.roomManager.rooms[Mathf.FloorToInt((i-1.0f)/5.0f)];
 			Player player = gameController.currentPlayers[i];
 
 			gameController.roomManager.planAddToRoom(room, player);
