@@ -53,8 +53,7 @@ public class GameController : MonoBehaviour {
 			//find a random player who is not yet a traitor
 			int unassignedPlayerId;
 			do {
-				// Same range as rng.Next(0, playerNum), giving 0..playerNum-1.
-				unassignedPlayerId =  rng.Next(1, playerNum+1)-1;
+				unassignedPlayerId = rng.Next(0, playerNum);
 			} while (currentPlayers[unassignedPlayerId].isTraitor);
 			currentPlayers[unassignedPlayerId].isTraitor = true;
 		}
