@@ -21,8 +21,7 @@ public class Cycle {
 	/// </summary>
 	public Turn Advance()
 	{
-		Turn current;
-		current = turns.First.Value;
+		Turn current = turns.First.Value;
 		turns.RemoveFirst();
 		
 		if (turns.Count < 1)

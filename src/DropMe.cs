@@ -68,10 +68,6 @@ public class DropMe : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPointe
 		if (dropped == null) {
 			return null;
 		}
-		Player droppedPlayer = dropped.GetComponent<PlayerSlot>().player;
-		if (droppedPlayer == null) {
-			return null;
-		}
-		return droppedPlayer;
+		return dropped.GetComponent<PlayerSlot>().player;
 	}
 }
